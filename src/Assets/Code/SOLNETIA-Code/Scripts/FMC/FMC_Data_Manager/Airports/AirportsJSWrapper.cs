@@ -1,0 +1,8 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using UnityEngine;
+
+public sealed class AirportsJSWrapper
+{
+    public List<AirportJSON> airports = new List<AirportJSON>();
+}

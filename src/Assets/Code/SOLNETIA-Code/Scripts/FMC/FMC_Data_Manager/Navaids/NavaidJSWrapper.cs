@@ -1,0 +1,7 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+
+public class NavaidJSWrapper
+{
+    public List<NavaidJS> Navaids = new List<NavaidJS>();
+}
