@@ -348,7 +348,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
         flValueString = flValueString.Insert(2, ",");
 
         val2 = Regex.Matches(altTempKeypad, temperatureRegex)[0].Value.ToString();
-        int temperatureInt = Int32.Parse("" + val2[1] + val2[2]);
+        int temperatureInt = Int32.Parse(val2.Substring(1));
 
         string s_keypadText = _input.GetSubmittedKeypadString();
         if (flValue > 24000)

@@ -1,7 +1,6 @@
 using UnityEngine;
 using static FmclrButton;
 
-using static DisplayTranslator;
 using TMPro;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;

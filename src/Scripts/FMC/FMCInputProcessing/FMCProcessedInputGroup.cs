@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Bundles several processed pieces of input.
@@ -36,3 +37,53 @@ public sealed class FMCProcessedinputGroup
         return rp.ToArray();
     }
 }
+
+public sealed class FMCProcessedInformation
+{
+    public FMCProcessedinputGroup[] fMCProcessedinputGroups = new FMCProcessedinputGroup[0]; // The list of processed input groups resulted from the processing of inputs.
+    public float _time;
+
+    public FMCProcessedInformation()
+    {
+        _time = Time.time;
+    }
+
+    public FmclrButton.FmcFunc GetFMCChannel()
+    {
+        return fMCProcessedinputGroups[0].processedInputs[0]._channel;
+    }
+
+    public FMCScreenUIElement GetFMCReader()
+    {
+        return FMCScreenRenderer.GetUIReader(GetFMCChannel());
+    }
+
+    public FMCProcessedinputGroup GetGroupByDataType(FMCInputProcessor.FMCDataType _t)
+    {
+        foreach (FMCProcessedinputGroup element in fMCProcessedinputGroups)
+        {
+            if (element.GetFMCData() == _t)
+            {
+                return element;
+            }
+        }
+
+        return null;
+    }
+
+    public string GetImmediateString()
+    {
+        return fMCProcessedinputGroups[0].processedInputs[0]._inputString;
+    }
+
+    public string GetImmediateString(FMCInputProcessor.FMCDataType _t)
+    {
+        FMCProcessedinputGroup tgroup = GetGroupByDataType(_t);
+        return tgroup.processedInputs[0]._inputString;
+    }
+    
+    public string GetSubmittedKeypadString()
+    { 
+        return fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment.insertedKeypad;
+    }
+} 

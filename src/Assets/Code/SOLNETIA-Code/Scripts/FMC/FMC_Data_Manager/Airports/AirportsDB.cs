@@ -1,4 +1,3 @@
-using fmc_commons;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -554,7 +553,7 @@ public class AirportsDB : MonoBehaviour, IFMCQuerier
                 trueOrMag -= 360;
             }
 
-            endString = FMCStringUtility.CleanString((trueOrMag/10).ToString());
+            endString = FMCStringUtility.CleanString((trueOrMag/10).ToString("00"));
 
             char rwxIdentierideLetter = '_';         //if parent rwy = R, then result is L, if parent RWY = L => R, and another if parent = C => C
             if (rwy_ident[rwy_ident.Length - 1] == 'L') { 

@@ -1,4 +1,3 @@
-using fmc_commons;
 using Newtonsoft.Json;
 using System;
 using System.CodeDom;

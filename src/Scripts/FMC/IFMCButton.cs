@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the physical FMC buttons.
+/// </summary>
+public interface IFMCButton
+{
+}
