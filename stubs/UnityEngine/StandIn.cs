@@ -15,6 +15,13 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
+        // As in Unity, an exception that ends a script's own thread is logged; the game goes on.
+        static StandIn()
+        {
+            try { System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(e => { Debug.LogException(e); return true; }); }
+            catch (InvalidOperationException) { } // The host set one already.
+        }
+
         /// <summary>The live objects, in the order they were made.</summary>
         public static GameObject[] Objects => objects.Where(o => !o.destroyed).ToArray();
 
