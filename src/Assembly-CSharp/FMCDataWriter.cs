@@ -43,10 +43,10 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 Debug.Log("FLT NBR SET TO: " + FLT_NBR);
                 break;
             case FmclrButton.FmcFunc.SetCrzAlt:
-                int CRZFL = Int32.Parse(_input.GetImmediateString()) * 1000;
+                int CRZFL = Int32.Parse(_input.GetImmediateString()) * 100;
                 GlobalFlightData.Instance._flightplanProfile.SetCruiseFL(CRZFL);
 
-                string cruiseFLString = String.Format("{0}{1}", "FL", CRZFL / 1000);
+                string cruiseFLString = String.Format("{0}{1}", "FL", CRZFL / 100);
                 int temperature = Mathf.Abs(GlobalFlightData.Instance._flightplanProfile.GetCruiseTemp());
                 string cruiseTempString = temperature.ToString();
                 string cruiseFLandTemperatureString = cruiseFLString + "/" + (cruiseTempString.Length < 2 ? "0" + cruiseTempString : cruiseTempString);

@@ -433,6 +433,9 @@ public class FlightplanProfile
             case FmclrButton.FmcFunc.SetGroundTemp:
                 _groundTemperature = int.Parse(input);
                 break;
+            case FmclrButton.FmcFunc.SetTropo:
+                _tropoAltitude = int.Parse(input);
+                break;
             case FmclrButton.FmcFunc.SetCoRoute:
                 var coRouArray = FMCStringUtility.Separate(input.Insert(4, "/"), '/');
                 SetCoRouteID(input, coRouArray[0], coRouArray[1]);

@@ -164,6 +164,7 @@ public class FMCFlightplan : MonoBehaviour, IFMCQuerier
         (FMCScreenRenderer.Instance.GetKeypadText());
 
         GlobalFlightData.Instance._flightplanProfile.SetAlternateAirport(result._requestForThisResult.queriedStrings[0]);
+        FMCDataRelay.instance.GetSelectedFMCDatabase().PushStringData(FmclrButton.FmcFunc.SetAlternateAirport, result._requestForThisResult.queriedStrings[0]);
     }
 
     private void ApplyDepartureRunway(FMCQueryResult result){
