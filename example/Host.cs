@@ -124,6 +124,7 @@ public static class Host
             case TextMeshProUGUI t: return t.text == "" ? null : $" \"{Shown(t.text).Replace("\n", " / ")}\"";
             case Image i: return $" {i.sprite?.name} {i.color}" + (i.material ? $" offset {i.material.GetTextureOffset("_MainTex")}" : "");
             case CanvasGroup g: return $" alpha {g.alpha:0.00}";
+            case RectTransform rect: return $" anchored at {rect.anchoredPosition}";
             case Light l: return $" intensity {l.intensity:0.00}";
             case Camera cam: return $" at {cam.transform.position} {(cam.orthographic ? $"orthographic size {cam.orthographicSize:0.00}" : $"fov {cam.fieldOfView:0.0}")}";
             case AudioSource a: return $" {a.clip?.name}{(a.isPlaying ? " playing" : "")}{(a.mute ? " muted" : "")} pitch {a.pitch:0.00}";
