@@ -200,9 +200,6 @@ namespace UnityEngine
             newParent?.m_Children.Add(this);
         }
 
-        public int childCount => m_Children.Count;
-        public Transform GetChild(int index) => m_Children[index];
-
         public void Rotate(Vector3 eulers) => eulerAngles += eulers;
 
         // Unity's rotation order: Z, then X, then Y.
