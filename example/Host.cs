@@ -26,7 +26,7 @@ public static class Host
             if (line.Trim() == "") continue;
             Console.WriteLine("> " + line.Trim());
             try { Console.WriteLine(Run(line)); }
-            catch (ArgumentException e) { Console.WriteLine("error: " + e.Message); }
+            catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.WriteLine("error: " + e.Message); }
         }
         StandIn.DestroyAll();
     }
