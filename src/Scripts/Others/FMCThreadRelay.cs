@@ -68,7 +68,7 @@ public class FMCThreadRelay : MonoBehaviour
     public static void EnlistAndStartThread(Thread _thread, System.Action _finishAction)
     {
         if (_thread == null) return;
-        _enlistedThreads.Add(_thread, _finishAction);
+        lock (_enlistedThreads) _enlistedThreads.Add(_thread, _finishAction);
         Debug.Log("Enlisted thread " + _thread.Name + " with the finishing action: " + _finishAction.ToString() + "()");
 
         if (_monitoringThread == null || (_monitoringThread != null && _monitoringThread.ThreadState != ThreadState.Running))
@@ -83,13 +83,16 @@ public class FMCThreadRelay : MonoBehaviour
     static List<System.Action> _pendingActions_mainThread = new List<System.Action>(0);
     static void LaunchFinishedActionsIfAny()
     {
-        if (_pendingActions_mainThread.Count == 0) return;
-        if (_pendingActions_mainThread[0] != null)
+        lock (_pendingActions_mainThread)
         {
-            _pendingActions_mainThread[0].Invoke();
-            _pendingActions_mainThread.RemoveAt(0);
-            _pendingActions_mainThread.TrimExcess();
-            Debug.Log("Launched action from main thread.");
+            if (_pendingActions_mainThread.Count == 0) return;
+            if (_pendingActions_mainThread[0] != null)
+            {
+                _pendingActions_mainThread[0].Invoke();
+                _pendingActions_mainThread.RemoveAt(0);
+                _pendingActions_mainThread.TrimExcess();
+                Debug.Log("Launched action from main thread.");
+            }
         }
     }
 
@@ -136,6 +139,7 @@ public class FMCThreadRelay : MonoBehaviour
             Dictionary<Thread, System.Action> enlistedCopy = new Dictionary<Thread, System.Action>();
             List<KeyValuePair<Thread, System.Action>> processedThreads = new List<KeyValuePair<Thread, System.Action>>();
 
+            lock (_enlistedThreads)
             foreach (KeyValuePair<Thread, System.Action> ethread in _enlistedThreads)
             {
                 enlistedCopy.Add(ethread.Key, ethread.Value);
@@ -149,7 +153,7 @@ public class FMCThreadRelay : MonoBehaviour
                 switch (_thread.ThreadState)
                 {
                     case ThreadState.Stopped:
-                        _pendingActions_mainThread.Add(_action);                       
+                        lock (_pendingActions_mainThread) _pendingActions_mainThread.Add(_action);                       
                         processedThreads.Add(ethread);
                         Debug.Log("Thread [" + ethread.Key.Name + "] has concluded, finish action has been queued.");
                         break;
@@ -170,6 +174,7 @@ public class FMCThreadRelay : MonoBehaviour
             {
                 KeyValuePair<Thread, System.Action> thread = processedThreads[i];
 
+                lock (_enlistedThreads)
                 if (_enlistedThreads.ContainsKey(thread.Key))
                 {
                     _enlistedThreads.Remove(thread.Key);
