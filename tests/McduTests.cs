@@ -46,8 +46,9 @@ public class McduTests : SceneTests
         Host.Press("PREV PAGE");
         Assert.Equal(("INIT", "1/2"), (Host.Title(), Text("Page Counter")));
 
-        Host.Press("PERF");
-        Assert.Equal($"TAKE OFF [{Flightplan.GetDepartureAirport()}]", Host.Title());
+        Host.Press("NEXT PAGE");
+        Host.Press("PERF"); // A single page: counted anew after INIT B's 2/2.
+        Assert.Equal(($"TAKE OFF [{Flightplan.GetDepartureAirport()}]", "1/1"), (Host.Title(), Text("Page Counter")));
         Host.Press("F-PLN");
         Assert.Equal("DEPARTURES", Host.Title());
         Host.Press("PROG");
