@@ -413,9 +413,10 @@ public class FlightplanProfile
                 _costIndex = int.Parse(input);
                 break;
             case FmclrButton.FmcFunc.SetCruiseTemp:
-                if(FMCStringUtility.GetCruiseAltitudeFromValidFlightLevelString(input, out int flValue))
+                if(FMCStringUtility.GetCruiseAltitudeFromValidFlightLevelString(separatedInputs[0], out int flValue))
                 {
-                    this.cruiseFL = flValue;
+                    this.cruiseFL = flValue * 100;
+                    this.CruiseTemp = int.Parse(separatedInputs[1]);
                 }
                 break;
             case FmclrButton.FmcFunc.SetFlightNumber:
@@ -441,7 +442,7 @@ public class FlightplanProfile
                 SetCoRouteID(input, coRouArray[0], coRouArray[1]);
                 break;
             case FmclrButton.FmcFunc.SetAltnCorte:
-                string altCoRoute = Regex.Match(input, "/" + FMCRegex.coRteIdRegex).Value;
+                string altCoRoute = Regex.Match(input, "/" + FMCRegex.coRteIdRegex).Value.TrimStart('/');
                 var altCoRouArray = FMCStringUtility.Separate(altCoRoute.Insert(4, "/"), '/');
                 SetAltCoRouteID(altCoRoute, altCoRouArray[0], altCoRouArray[1]);
                 break;
@@ -458,6 +459,7 @@ public class FlightplanProfile
                 FMCStringUtility.ExtractFrom_FLAPS_THS(input, out int flaps, out string sign, out float trim);
                 SetTakeoffFlaps(flaps);
                 SetTakeoffTrim(trim);
+                SetTHS(trim);
                 customLog = string.Format("\nFlaps: {0} \nTrim: {1}", flaps, trim.ToString());
                 break;
             case FmclrButton.FmcFunc.SetDepSidTrans:
