@@ -214,9 +214,9 @@ public class FlightDeckTests : SceneTests
         Host.Press("INIT");
         Assert.Equal(("OEHL", "EGLL", "FROM/TO: OEHL/EGLL"), (Flightplan.GetDepartureAirport(), Flightplan.GetArrivalAirport(), Line("R1")));
 
+        Enter("SV123", "L3");
         var sheet = GameObject.Find("FP Sheet").GetComponent<TextMeshProUGUI>();
-        sheet.text = "stale";
         GlobalFlightData.Instance.UpdateFPSheetUI();
-        Assert.Equal("", sheet.text);
+        Assert.Contains("FLT NBR: SV123\nFROM/TO: OEHL/EGLL\n", sheet.text);
     }
 }

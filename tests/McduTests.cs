@@ -129,7 +129,7 @@ public class McduTests : SceneTests
         { "PERF", "L2", "145", "VR: 145", fp => fp.GetVR(), 145 },
         { "PERF", "L3", "148", "V2: 148", fp => fp.GetV2(), 148 },
         { "PERF", "L4", "5000", "TRANS ALT: 5000", fp => fp.GetTransAltitude(), 5000 },
-        { "PERF", "R3", "3/UP1.5", "FLAPS/THS: 3/UP1.5", fp => fp.GetTakeoffFlaps(), 3 },
+        { "PERF", "R3", "3/UP1.5", "FLAPS/THS: 3/UP1.5", fp => (fp.GetTakeoffFlaps(), fp.GetTHS()), (3, 1.5f) },
         { "PERF", "R4", "55", "FLEX TO TEMP: 55", fp => fp.GetFlexTemp(), 55 },
         { "PERF", "R5", "3500", "ENG OUT ACC: 3500", fp => fp.GetEngOutAccAltitude(), 3500 },
         { "F-PLN", "L2", "KITAP1", "SID: KITAP1", fp => fp.GetDepartureSID(), "KITAP1" },
@@ -325,6 +325,8 @@ public class McduTests : SceneTests
         float zfwcg = WeightAndBalance.CalculateZFWCG(GlobalFlightData.Instance._aircraftProfile, fp);
         Open("INIT B");
         Assert.Equal($"ZFW/ZFWCG: {zfw:F1}/{zfwcg:F1}", Line("R1"));
+        Open("INIT"); // The flight plan holds what the lines show.
+        Assert.Equal(($"ALTN/CO RTE: {fp.GetAltCoRouteArr()}/{fp.GetAltCoRouteID()}", $"CRZ FL/TEMP: {fp.GetCruiseFLFormatted()}/{fp.GetCruiseTemp():00}"), (Line("L2"), Line("L6")));
     }
 
     [Fact]
