@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using Code.AMFMC_Code.Flight_Plan;
 using Xunit;
 
@@ -20,6 +23,14 @@ public class McduTests : SceneTests
         Assert.True(FMCScreenRenderer.Instance.GetFMCMainCanvas().enabled);
         Assert.False(FMCScreenRenderer.Instance.GetFMCSplashCanvas().enabled);
         Assert.Equal((11, 20), (AirportsDB.GetWorldAirports().Length, AirportsDB.GetWorldRunways().Length));
+
+        static int Count(string field) => ((ICollection)typeof(FMCThreadRelay).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Count;
+        SceneFixture.WaitUntil(() => Count("_enlistedThreads") + Count("_pendingActions_mainThread") == 0); // The launch's caching is done.
+        FMCStarter.SetFMCState(FMCStarter.StarterState.ColdAndDark); // Powered off: stays off until launched again.
+        Host.Frames(2);
+        Assert.Equal((false, "Shutting down FMC..."), (FMCStarter.GetFMCReady(), FMCScreenRenderer.Instance.GetFMCLoadingText().text));
+        Host.Press("QB START");
+        SceneFixture.WaitUntil(FMCStarter.GetFMCReady);
     }
 
     [Fact]
@@ -32,8 +43,8 @@ public class McduTests : SceneTests
         Assert.Equal(0.7f, FMCScreenRenderer.Instance.GetCanvasGroup().alpha, 3);
         Host.Press("BRT");
         Assert.Equal(0.8f, FMCScreenRenderer.Instance.GetCanvasGroup().alpha, 3);
-        Host.Run("key M"); // Heard by both brightness keys.
-        Assert.Equal(1f, FMCScreenRenderer.Instance.GetCanvasGroup().alpha, 3);
+        Host.Run("key M"); // Stepped once, by the BRT key.
+        Assert.Equal(0.9f, FMCScreenRenderer.Instance.GetCanvasGroup().alpha, 3);
     }
 
     [Fact]
@@ -186,15 +197,21 @@ public class McduTests : SceneTests
         Enter("OEJN/EGLL", "R1");
         Open("INIT");
         Enter("OEJNEGLL", "L1");
+        Enter("OERK", "R3");
         Open("F-PLN");
         Enter("34R", "L1");
         Open("INIT");
 
-        Enter("OEDF/EGLL", "R1");
+        FMCDualValidation.Instance.Awake(); // Its input cache as at start-up.
+        var log = new StringWriter();
+        Console.SetError(log);
+        try { Enter("OEDF/EGLL", "R1"); }
+        finally { Console.SetError(TextWriter.Null); }
+        Assert.Contains("Input cache full (2).\n OEDF from channel: SetDepartureArrival\n EGLL from channel", log.ToString());
         Assert.Equal("OEDF / EGLL", Host.Title());
         Open("INIT");
-        Assert.Equal(("FROM/TO: OEDF/EGLL", "CO RTE: --------"), (Line("R1"), Line("L1")));
-        Assert.Equal(("OEDF", "EGLL", "", ""), (Flightplan.GetDepartureAirport(), Flightplan.GetArrivalAirport(), Flightplan.GetCoRouteID(), Flightplan.GetDepartureRunway()));
+        Assert.Equal(("FROM/TO: OEDF/EGLL", "CO RTE: --------", "ALTN: ----"), (Line("R1"), Line("L1"), Line("R3")));
+        Assert.Equal(("OEDF", "EGLL", "", "", ""), (Flightplan.GetDepartureAirport(), Flightplan.GetArrivalAirport(), Flightplan.GetCoRouteID(), Flightplan.GetDepartureRunway(), Flightplan.GetAlternateAirport()));
         Open("F-PLN");
         Assert.Equal("RWY: ---", Line("L1"));
     }
@@ -265,10 +282,21 @@ public class McduTests : SceneTests
         Open("INIT");
         Enter("OEJN/OMDB", "R1");
         Open("F-PLN");
+        var found = new System.Collections.Generic.List<FmclrButton.FmcFunc>();
+        Action<FMCQueryResult> onFound = result => found.Add(result._requestForThisResult.settings.channel);
+        AirportsDB.OnFMCQuerySuccess += onFound;
         Enter("16L", "L1");
         Assert.Equal(("RWY: 16L", "16L"), (Line("L1"), Flightplan.GetDepartureRunway()));
         Enter("34R", "L1");
         Assert.Equal(("RWY: 34R", "34R"), (Line("L1"), Flightplan.GetDepartureRunway()));
+
+        // The other runway channels find a runway of their airport too.
+        var arrivalRunway = new FMCQueryRequest(FMCFlightplan.instance, FMCQuerySettings.GetDepRunwayInputSettings(FmclrButton.FmcFunc.SetArrivalRunway), new[] { "16L" })
+            { supportString = "OEJN", supportDataType = FMCInputProcessor.FMCDataType.Airport };
+        AirportsDB.Instance.VerifyData(arrivalRunway);
+        AirportsDB.OnFMCQuerySuccess -= onFound;
+        Assert.Equal(new[] { FmclrButton.FmcFunc.SetRunway, FmclrButton.FmcFunc.SetRunway, FmclrButton.FmcFunc.SetArrivalRunway }, found); // Once each.
+        Assert.Equal("", Host.Scratchpad()); // No NOT IN DATABASE.
     }
 
     [Fact]

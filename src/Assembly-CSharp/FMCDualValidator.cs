@@ -211,7 +211,7 @@ public class FMCDualValidation : MonoBehaviour, IFMCDataValidator
                 if (awaitedInputIndex > maxInputCount - 1)
                     awaitedInputIndex = 0;
             
-                if (awaitedInputs[maxInputCount -1 ] != null)
+                if (!string.IsNullOrEmpty(awaitedInputs[maxInputCount -1 ]))
                 {
                     string inputCacheDebugString = String.Format("Input cache full ({0}).", awaitedInputs.Length);
 

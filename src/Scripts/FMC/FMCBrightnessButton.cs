@@ -12,7 +12,7 @@ public class FMCBrightnessButton : FMCButton
 
     protected override void Update()
     {
-        if (Input.GetKeyDown(KeyCode.M))
+        if (Input.GetKeyDown(KeyCode.M) && brightnessMode == BrightnessMode.Add)
         {
             IncrementBrightness();
         }

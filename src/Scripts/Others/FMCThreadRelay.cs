@@ -13,6 +13,7 @@ public class FMCThreadRelay : MonoBehaviour
 
     static Dictionary<Thread, System.Action> _enlistedThreads = new Dictionary<Thread, System.Action>();
     static Thread _monitoringThread = null;
+    static bool _monitoring = false; // set and cleared under the lock on _enlistedThreads, so that one monitor at most runs
     public static void FlagAirportCachingComplete(bool x)
     {
         THREADFLAG_APT_CACHING_COMPLETE = x;
@@ -71,8 +72,10 @@ public class FMCThreadRelay : MonoBehaviour
         lock (_enlistedThreads) _enlistedThreads.Add(_thread, _finishAction);
         Debug.Log("Enlisted thread " + _thread.Name + " with the finishing action: " + _finishAction.ToString() + "()");
 
-        if (_monitoringThread == null || (_monitoringThread != null && _monitoringThread.ThreadState != ThreadState.Running))
+        lock (_enlistedThreads)
+        if (!_monitoring)
         {
+            _monitoring = true;
             _monitoringThread = new Thread(MonitorEnlistedThreads);
             _monitoringThread.Start();
         }
@@ -100,8 +103,13 @@ public class FMCThreadRelay : MonoBehaviour
     {
         ResetAllCachingStates();
 
-        _monitoringThread = new Thread(MonitorEnlistedThreads);
-        _monitoringThread.Start();
+        lock (_enlistedThreads)
+        if (!_monitoring)
+        {
+            _monitoring = true;
+            _monitoringThread = new Thread(MonitorEnlistedThreads);
+            _monitoringThread.Start();
+        }
     }
 
     void Start()
@@ -133,8 +141,9 @@ public class FMCThreadRelay : MonoBehaviour
     protected static void MonitorEnlistedThreads()
     {
         Debug.Log("Started monitor thread...");
-        while (_enlistedThreads.Count > 0)
+        while (true)
         {
+            lock (_enlistedThreads) if (_enlistedThreads.Count == 0) { _monitoring = false; break; }
             // copy
             Dictionary<Thread, System.Action> enlistedCopy = new Dictionary<Thread, System.Action>();
             List<KeyValuePair<Thread, System.Action>> processedThreads = new List<KeyValuePair<Thread, System.Action>>();

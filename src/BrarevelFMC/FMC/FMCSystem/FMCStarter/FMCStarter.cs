@@ -38,7 +38,8 @@ public class FMCStarter : MonoBehaviour
         }
         else if (st == StarterState.ColdAndDark)
         {
-            FMCScreenRenderer.Instance.GetFMCLoadingText().text = "Shutting down FMC...";
+            FMCScreenRenderer.Instance.GetFMCLoadingText().text = _loadingString = "Shutting down FMC...";
+            instance._airportscached = instance._runwaysCached = initiatedStartup = false; // stays off until launched again
             instance.SetCanvasState(StarterState.ColdAndDark);
             OnFMCShutdown?.Invoke();
         }

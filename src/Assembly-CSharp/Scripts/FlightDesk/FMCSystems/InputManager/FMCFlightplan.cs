@@ -113,6 +113,7 @@ public class FMCFlightplan : MonoBehaviour, IFMCQuerier
         }
 
 
+        string previousDeparture = GlobalFlightData.Instance._flightplanProfile._departureAirport;
         GlobalFlightData.Instance._flightplanProfile._departureAirport = airports[0].ident;
         GlobalFlightData.Instance._flightplanProfile._arrivalAirport = airports[1].ident;
 
@@ -126,8 +127,9 @@ public class FMCFlightplan : MonoBehaviour, IFMCQuerier
 
         //
         // If there are new dep/arr inputs, the Alternate-Corte is reset.
-        if (airports[0].ident != GlobalFlightData.Instance._flightplanProfile._departureAirport){
+        if (airports[0].ident != previousDeparture){
             GlobalFlightData.Instance._flightplanProfile.SetAlternateAirport(null);
+            FMCDataRelay.instance.GetSelectedFMCDatabase().EraseData(FmclrButton.FmcFunc.SetAlternateAirport);
         }
 
         //

@@ -487,7 +487,6 @@ public class AirportsDB : MonoBehaviour, IFMCQuerier
                             var flightData = GlobalFlightData.Instance._flightplanProfile;
 
                             if (dataset[i].airport_ident == flightData._departureAirport) { 
-                                 _AnnounceSearchSuccessful(request, foundRunways.ToArray());
                                  Debug.Log("Found " + _querytemp + " for " + flightData._departureAirport + " in world runways."); 
                                  atLeastOneRunwayFound = true; 
                             }
@@ -495,14 +494,17 @@ public class AirportsDB : MonoBehaviour, IFMCQuerier
 
                         /// Runway for ARRIVAL @ DEPARTURE:
                         case FmclrButton.FmcFunc.SetArrivalRunway:
+                            atLeastOneRunwayFound = true;
                             break;
 
                         /// Runway for DEPARTURE @ ALTERNATE: 
                         case FmclrButton.FmcFunc.SetAlternateDepRwy:
+                            atLeastOneRunwayFound = true;
                             break; 
 
                         /// Runway for ARRIVAL @ ALTERNATE: 
                         case FmclrButton.FmcFunc.SetAlternateArrRwy:
+                            atLeastOneRunwayFound = true;
                             break;  
                     }
                 }
