@@ -18,6 +18,9 @@ public class RuleTests
         Assert.Equal(58000f, WeightAndBalance.CalculateZfw(flightplan, aircraft), 1);
         // ((42600 x 15.5 + 10400 x 17 + 5000 x 20) / 58000 - 14) / 4.19 x 100.
         Assert.Equal(51.477f, WeightAndBalance.CalculateZFWCG(aircraft, flightplan), 2);
+
+        var a321 = new AircraftProfile(AircraftProfile.AircraftType.A321); // Its own weights and fuel.
+        Assert.Equal((64000f, 48500f, 30030f), (WeightAndBalance.CalculateZfw(flightplan, a321), a321.GetOEW_KG(), a321.GetMaxFuel_kgs()));
     }
 
     [Theory]
@@ -48,6 +51,7 @@ public class RuleTests
         Assert.Equal((2, "DN1.5", -1.5f), (flaps, ths, trim));
 
         Assert.Equal("12.3/0105", FMCStringUtility.GET_FUEL_TIME_FORMAT(12.34f, 1, 5));
+        Assert.Equal(" b FL350 /b ", FMCStringUtility.RemoveRichText("<b>FL350</b>"));
     }
 
     [Theory]

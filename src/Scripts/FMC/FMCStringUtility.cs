@@ -44,12 +44,10 @@ public class FMCStringUtility
         {
             x = x.Replace("<", " ");
         }
-        else
+
+        if (x.Contains('>'))
         {
-            if (x.Contains('>'))
-            {
-                x = x.Replace(">", " ");
-            }
+            x = x.Replace(">", " ");
         }
 
         if (x.Contains("  "))

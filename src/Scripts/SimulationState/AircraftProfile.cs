@@ -91,7 +91,7 @@ public sealed class AircraftProfile
 
     public float GetMaxFuel_kgs()
     {
-        return fuel_max_kgs;
+        return _MAX_FUEL_KGS;
     }
 
     public float GetPaxArm_m()
@@ -139,6 +139,8 @@ public sealed class AircraftProfile
         _MTOW_KG = 93_500f;
         _MLAW_KG = 77_800f;
         _ZFW_KG = 69_400f;
+        _DOW_KG = 48_600f;
+        _OEW_KG = 48_500f;
 
         _WINGSPAN_m = 34.1f;
         _LENGTH_m = 44.51f;
