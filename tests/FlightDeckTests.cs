@@ -33,6 +33,15 @@ public class FlightDeckTests : SceneTests
         Host.Run("key Tab");
         Host.Run("key Tab");
         Assert.False(FMCCameraFocus.GetFMCFocused());
+
+        var duration = typeof(FMCCameraFocus).GetField("focus_duration", BindingFlags.NonPublic | BindingFlags.Instance);
+        duration.SetValue(camera.GetComponent<FMCCameraFocus>(), 0.5f); // A temporary focus ends after its duration.
+        Host.Run("key Tab");
+        Host.Frames(20);
+        Assert.True(FMCCameraFocus.GetFMCFocused());
+        Host.Frames(20);
+        Assert.False(FMCCameraFocus.GetFMCFocused());
+        duration.SetValue(camera.GetComponent<FMCCameraFocus>(), 999f);
     }
 
     [Fact]
@@ -124,6 +133,7 @@ public class FlightDeckTests : SceneTests
     public void SunCloudsStrobesAndSpinnerMoveWithTheFrames()
     {
         var sun = GameObject.Find("Sun").transform;
+        sun.eulerAngles = new Vector3(60f, 0f, 0f); // High: the clouds take the day colour.
         var cloudImage = GameObject.Find("Clouds").GetComponent<Image>();
         var spinner = GameObject.Find("Spinner").transform;
         float sunX = sun.eulerAngles.x, offset = cloudImage.material.GetTextureOffset("_MainTex").x, spin = spinner.eulerAngles.z;
@@ -132,7 +142,7 @@ public class FlightDeckTests : SceneTests
 
         Assert.Equal(Mathf.Repeat(sunX + 1f, 360f), sun.eulerAngles.x, 2); // 2 degrees a second.
         Assert.Equal(Mathf.Clamp01(Vector3.Dot(Vector3.down, sun.forward)) * 1.5f, GameObject.Find("Sun").GetComponent<Light>().intensity, 3);
-        var tint = Color.Lerp(Color.white, Color.grey, 1f - Mathf.Clamp01(Vector3.Dot(sun.forward, Vector3.down)) * Time.deltaTime);
+        var tint = Color.Lerp(Color.white, Color.grey, 1f - Mathf.Clamp01(Vector3.Dot(sun.forward, Vector3.down)));
         Assert.Equal(tint.r, cloudImage.color.r, 3);
         Assert.Equal(offset + 1f, cloudImage.material.GetTextureOffset("_MainTex").x, 3);
         Assert.Equal(Mathf.Repeat(spin + 45f, 360f), spinner.eulerAngles.z, 2);
@@ -196,10 +206,11 @@ public class FlightDeckTests : SceneTests
     {
         FMCAnimationController.FMCAnimationState? heard = null;
         Action<FMCAnimationController.FMCAnimationState> listener = s => heard = s;
+        Assert.Equal(FMCAnimationController.FMCAnimationState.Floating, FMCAnimationController.GetFMCAnimationState());
         FMCAnimationController.OnProceedToFMCAnimation += listener;
         GameObject.Find("MCDU").GetComponent<FMCAnimationController>().ProceedAnimationToFMCUse();
         FMCAnimationController.OnProceedToFMCAnimation -= listener;
-        Assert.Equal(FMCAnimationController.FMCAnimationState.Use, heard);
+        Assert.Equal((FMCAnimationController.FMCAnimationState.Use, FMCAnimationController.FMCAnimationState.Use), (heard, FMCAnimationController.GetFMCAnimationState()));
         Assert.True(GameObject.Find("MCDU").GetComponent<Animator>().GetBool("Ready"));
 
         (string, string) airports = default;

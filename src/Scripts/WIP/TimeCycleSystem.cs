@@ -60,7 +60,7 @@ public class EnvironmentalTexAmbientLighting : MonoBehaviour
     {
         var dot = Vector3.Dot(vec, -Camera.main.transform.up * inverter01);
         Color lerpedColor = Color.Lerp(GetColor("day"), GetColor("night"),
-            lerpRate * 1f - Mathf.Clamp01(dot) * Time.deltaTime);
+            lerpRate * (1f - Mathf.Clamp01(dot)));
         SetAmbientColor(lerpedColor);
     }
 }

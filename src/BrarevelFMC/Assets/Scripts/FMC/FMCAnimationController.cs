@@ -12,7 +12,7 @@ public class FMCAnimationController : MonoBehaviour
 
     public static FMCAnimationState GetFMCAnimationState()
     {
-        return FMCAnimationState.Use;
+        return FMCAnimState;
     }
 
     public static event Action<FMCAnimationState> OnProceedToFMCAnimation;

@@ -89,6 +89,7 @@ public class FMCCameraFocus : MonoBehaviour
             ToggleFMCFocus(!_isFMCFocused);
             if (GetFMCFocused())
             {
+                focus_last_time = Time.time;
                 var offset = _FMCScreenTransform.transform.position - _camera.transform.position;
                 OnFMCFocused?.Invoke(new FMCCameraFocusSettings(FMCCameraFocusSettings.CamType.Ortho, focus_ortho, offset, 10f));
             }
