@@ -72,6 +72,12 @@ public class FMCThreadRelay : MonoBehaviour
         lock (_enlistedThreads) _enlistedThreads.Add(_thread, _finishAction);
         Debug.Log("Enlisted thread " + _thread.Name + " with the finishing action: " + _finishAction.ToString() + "()");
 
+        StartMonitorIfNone();
+    }
+
+    // a monitor stays until it finds the list empty under the same lock, so one monitor at most runs.
+    static void StartMonitorIfNone()
+    {
         lock (_enlistedThreads)
         if (!_monitoring)
         {
@@ -103,13 +109,7 @@ public class FMCThreadRelay : MonoBehaviour
     {
         ResetAllCachingStates();
 
-        lock (_enlistedThreads)
-        if (!_monitoring)
-        {
-            _monitoring = true;
-            _monitoringThread = new Thread(MonitorEnlistedThreads);
-            _monitoringThread.Start();
-        }
+        StartMonitorIfNone();
     }
 
     void Start()
