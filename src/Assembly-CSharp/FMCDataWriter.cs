@@ -78,8 +78,8 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 FMCQuerySettings.QueryType airportQueryTypeInput = FMCQuerySettings.QueryType.Airport;
                 FMCQuerySettings.QueryMode QueryModeInput = FMCQuerySettings.QueryMode.Input;
                 FMCQuerySettings AlternateAirportSetting = new FMCQuerySettings(channel, QueryModeInput, airportQueryTypeInput);
-                FMCQueryRequest querry_1 = new FMCQueryRequest(fmcQuerierReference, AlternateAirportSetting, new string[] { ALTN_AIRPORT });
-                AirportsDB.Instance.VerifyData(querry_1);
+                FMCQueryRequest alternateRequest = new FMCQueryRequest(fmcQuerierReference, AlternateAirportSetting, new string[] { ALTN_AIRPORT });
+                AirportsDB.Instance.VerifyData(alternateRequest);
                 break;
             case FmclrButton.FmcFunc.SetAltnCorte:
                 string airportRegex = FMCRegex._airportRegex;
@@ -101,9 +101,9 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 string id_1_value = ap_matchColl[0].Value.ToString();
                 Debug.Log(String.Format("ALTN/CO RTE matches: {0} ID(s) as: \"{1}\"", ap_matchColl.Count, id_1_value));
 
-                FMCQuerySettings AlternateCoRterSettings = new FMCQuerySettings(_input.GetFMCChannel(), FMCQuerySettings.QueryMode.Input, FMCQuerySettings.QueryType.Airport);
-                FMCQueryRequest request_3 = new FMCQueryRequest(this, AlternateCoRterSettings, apArray);                
-                AirportsDB.Instance.VerifyData(request_3);
+                FMCQuerySettings AlternateCoRteSettings = new FMCQuerySettings(_input.GetFMCChannel(), FMCQuerySettings.QueryMode.Input, FMCQuerySettings.QueryType.Airport);
+                FMCQueryRequest altnCorteRequest = new FMCQueryRequest(this, AlternateCoRteSettings, apArray);                
+                AirportsDB.Instance.VerifyData(altnCorteRequest);
                 break;
             case FmclrButton.FmcFunc.SetBlockFuel:
                 string BLK = keypadString;

@@ -80,8 +80,8 @@ public class FMCSlashedInputManager
             int lastCharAt = input_after.Length - 1;
             for (int i = 0; i <= input_after.Length - 1; i++)
             {
-                string tempslashifprelast = (lastCharAt > 0) ? "/" : "";
-                input = input + input_after[i] + tempslashifprelast;
+                string slashIfNotLast = (lastCharAt > 0) ? "/" : "";
+                input = input + input_after[i] + slashIfNotLast;
                 if (lastCharAt > 0)
                 {
                     lastCharAt -= 1;

@@ -20,27 +20,27 @@ public class FMCDataLoader : MonoBehaviour
         if (FMCDataRelay.instance.GetSelectedFMCDatabase() == null) { Debug.LogError("FMC: Failed to find loaded FMC package/database. Aborting."); return; }
         foreach (FMCScreenUIElement uI in FMCScreenRenderer.Instance.GetButtonUIReaders())
         {
-            bool flag = uI.HasSaveElement();
-            FMCPageElement FMCPageElement = FMCController.Instance.GetCurrentPage().GetFMCPageElement(uI.ButtonLRSide);
+            bool hasSave = uI.HasSaveElement();
+            FMCPageElement pageElement = FMCController.Instance.GetCurrentPage().GetFMCPageElement(uI.ButtonLRSide);
             if (uI.GetIsBracketed() == true)
             {
                 uI.SetEmptySubText();
                 continue;
             }
-            if (flag == true)
+            if (hasSave == true)
             {
                 uI.ApplySavedValue();
             } else
             {
                 uI.SetEmptySubText();
             }
-            if (FMCPageElement != null)
+            if (pageElement != null)
             {
-                string c = flag ? FMCPageElement.GetColor() : FMCPageElement.GetErrorColor();
+                string c = hasSave ? pageElement.GetColor() : pageElement.GetErrorColor();
                 uI.SetColorMain(c);
-                if (c == FMCPageElement.GetErrorColor())
+                if (c == pageElement.GetErrorColor())
                 {
-                    uI.SetSubText(FMCPageElement.GetEmptyString());
+                    uI.SetSubText(pageElement.GetEmptyString());
                 }
             }
         }
@@ -51,10 +51,10 @@ public class FMCDataLoader : MonoBehaviour
     {
         foreach (FMCScreenUIElement el in FMCScreenRenderer.Instance.GetButtonUIReaders())
         {
-            FMCDataElement FMCDataElement = el.GetCorrespondingFMCSaveElement();
-            if (FMCDataElement != null)
+            FMCDataElement saveElement = el.GetCorrespondingFMCSaveElement();
+            if (saveElement != null)
             {
-                FMCDataElement.dataValue = FMCDataElement.resetValue;
+                saveElement.dataValue = saveElement.resetValue;
             }
         }
     }

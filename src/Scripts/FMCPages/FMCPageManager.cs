@@ -104,7 +104,7 @@ public class FMCPageManager : MonoBehaviour
             if (_FMCpage.KeypadFontOverride()) element.SetReaderFont(_FMCpage.GetKeypadFont());
             else element.SetReaderFont(instance.GetDefaultFont());
             element.SetColorMain(_FMCpage.GetMainColorOfLR(element.ButtonLRSide));
-            element.SetSubColorSub(_FMCpage.GetSubColorOfLR(element.ButtonLRSide));
+            element.SetColorSub(_FMCpage.GetSubColorOfLR(element.ButtonLRSide));
             element.name = btnReaderChannel.ToString();
         }
     }

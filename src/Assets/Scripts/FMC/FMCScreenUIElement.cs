@@ -142,7 +142,7 @@ public class FMCScreenUIElement : MonoBehaviour
         Debug.Log("Configured an FMC UI reader from loaded FMC Page. -- Main/Sub texts: " + GetMainText() + "/" + GetSubText());
     }
 
-    public void SetSubColorSub(string color_s)
+    public void SetColorSub(string color_s)
     {
         subColorString = color_s;
     }
@@ -197,9 +197,9 @@ public class FMCScreenUIElement : MonoBehaviour
         {
             var save = this.GetCorrespondingFMCSaveElement();
             var reset = save.resetValue;
-            var cschl = save.dataValue;
+            var savedValue = save.dataValue;
 
-            if (cschl != reset && cschl != "")
+            if (savedValue != reset && savedValue != "")
             {
                 valLoaded = true;
             }

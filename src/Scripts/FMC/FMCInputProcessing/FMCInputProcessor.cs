@@ -103,25 +103,25 @@ public class FMCInputProcessor : MonoBehaviour
         // Group the processed inputs by data type.
         for (int i = 0; i <= numberOfUniqueDataTypes - 1; i++)
         {
-            FMCProcessedinputGroup FMCProcessedinputgroup = new(); // Make a new group.
+            FMCProcessedinputGroup inputGroup = new(); // Make a new group.
 
             foreach (var fragment in fMCProcessedInputs)
             {
                 if ((int)fragment._fmcDataType == i)
                 {
-                    FMCProcessedinputgroup.processedInputs.Add(fragment);
+                    inputGroup.processedInputs.Add(fragment);
                     Debug.Log($"Added group of type {fragment._fmcDataType} with string {fragment._inputString}.");
                 }
             }
 
             bool isEmpty = true;
-            for (int j = 0; j < FMCProcessedinputgroup.processedInputs.Count; j++)
+            for (int j = 0; j < inputGroup.processedInputs.Count; j++)
             {
                 // Remove empty strings.
-                if (FMCProcessedinputgroup.processedInputs[j]._inputString == "")
+                if (inputGroup.processedInputs[j]._inputString == "")
                 {
-                    FMCProcessedinputgroup.processedInputs.Remove(FMCProcessedinputgroup.processedInputs[j]); // Remove.
-                    FMCProcessedinputgroup.processedInputs.TrimExcess(); // Make sure to empty spots.
+                    inputGroup.processedInputs.Remove(inputGroup.processedInputs[j]); // Remove.
+                    inputGroup.processedInputs.TrimExcess(); // Make sure to empty spots.
                 }
                 // Group is populated.
                 else
@@ -133,13 +133,13 @@ public class FMCInputProcessor : MonoBehaviour
             string message = ""; // Display message.
             if (isEmpty == false)
             {
-                fMCProcessedinputGroups.Add(FMCProcessedinputgroup); // Add list.
+                fMCProcessedinputGroups.Add(inputGroup); // Add list.
 
                 message = DateTime.Now.ToString() + " Processed input grouping: \n"; // Log.
                 message = message + "Group FMC Type: " + ((FMCDataType)i).ToString() + " \n"; // Log.
-                message += string.Format($"Channel: {FMCProcessedinputgroup.processedInputs[0]._channel} \n"); // Log.
+                message += string.Format($"Channel: {inputGroup.processedInputs[0]._channel} \n"); // Log.
                 message += "Words: \n";
-                foreach (FMCFragmentProcess fmc_frag in FMCProcessedinputgroup.processedInputs)
+                foreach (FMCFragmentProcess fmc_frag in inputGroup.processedInputs)
                 {
                     message = message + fmc_frag._ProcessedFragment._fragmentString + " \n"; // Log.
                 }

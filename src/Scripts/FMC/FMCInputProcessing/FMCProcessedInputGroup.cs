@@ -27,14 +27,14 @@ public sealed class FMCProcessedinputGroup
 
     public string[] GetAllStringsFromAllFragments()
     {
-        List<string> rp = new();
+        List<string> strings = new();
 
-        foreach (var Fragment in processedInputs)
+        foreach (var fragment in processedInputs)
         {
-            rp.Add(Fragment._inputString);
+            strings.Add(fragment._inputString);
         }
 
-        return rp.ToArray();
+        return strings.ToArray();
     }
 }
 

@@ -20,11 +20,11 @@ public class FMCInitializerSystem
         FlightplanProfile _flightplan = GlobalFlightData.Instance._flightplanProfile;
         AircraftProfile _aircraft = GlobalFlightData.Instance._aircraftProfile;
 
-        var _euro_airports = GetAirports(true, new string[]{"OE", "HE"});
+        var _regional_airports = GetAirports(true, new string[]{"OE", "HE"});
 
         SubmitRandomFlightNumber();
 
-        SubmitRandomDepartureArrivalAirports(_euro_airports, out var _dep_airport, out var _arr_airport);
+        SubmitRandomDepartureArrivalAirports(_regional_airports, out var _dep_airport, out var _arr_airport);
 
         SubmitRandomDepartureRunway(_dep_airport);
 
@@ -67,7 +67,7 @@ public class FMCInitializerSystem
         // Choose a random airport in europe:
         SubmitInputAndWriteBackEnd(_dep_airport.ident + _arr_airport.ident, FmclrButton.FmcFunc.SetCoRoute);
 
-        AirportJSON _altn = GetRandomAirport(_euro_airports);
+        AirportJSON _altn = GetRandomAirport(_regional_airports);
         SubmitInputAndWriteBackEnd(_altn.ident + '/' + _arr_airport.ident + _altn.ident, FmclrButton.FmcFunc.SetAltnCorte);
 
         AssignRandomVSpeeds(150);
@@ -190,13 +190,13 @@ public class FMCInitializerSystem
 
     private static List<AirportJSON> GetAirports(bool intlsOnly, params string[] region_initials_desired){
 
-        List<AirportJSON> _europe_airport = new();
+        List<AirportJSON> _airports = new();
 
         foreach(var _initial in region_initials_desired){
-            _europe_airport.AddRange(AirportsDB.GetWorldAirportsFiltered(AirportsDB.GetWorldAirports().ToList(), intlsOnly, _initial));
+            _airports.AddRange(AirportsDB.GetWorldAirportsFiltered(AirportsDB.GetWorldAirports().ToList(), intlsOnly, _initial));
         }
 
-        return _europe_airport;
+        return _airports;
 
     }
 

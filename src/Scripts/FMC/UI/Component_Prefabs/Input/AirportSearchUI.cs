@@ -10,7 +10,7 @@ public class AirportSearchUI : FMCUIButton, IFMCFunctional, IFMCQuerier
     float windowLerpSpeed = 10f;
     bool initializedBySearch = false;
     
-    AirportJSON _Q = null;
+    AirportJSON _foundAirport = null;
     bool updateReady = false;
 
     [SerializeField]
@@ -83,16 +83,16 @@ public class AirportSearchUI : FMCUIButton, IFMCFunctional, IFMCQuerier
 
     protected virtual void UpdateAirport()
     {
-        _airportName_ICAO_IATA_Size.text = _Q.name + " \t [" + _Q.ident + "/" + _Q.iata_code + "] ";
-        _airportElev_Lat_Long.text = _Q.elevation_ft + "ft. \t Lat/Long: (" + _Q.latitude_deg + "," + _Q.longitude_deg + ").";
-        _airportCont_Country_Region.text = _Q.continent + " \t " + _Q.iso_country + " \t " + _Q.iso_region;
+        _airportName_ICAO_IATA_Size.text = _foundAirport.name + " \t [" + _foundAirport.ident + "/" + _foundAirport.iata_code + "] ";
+        _airportElev_Lat_Long.text = _foundAirport.elevation_ft + "ft. \t Lat/Long: (" + _foundAirport.latitude_deg + "," + _foundAirport.longitude_deg + ").";
+        _airportCont_Country_Region.text = _foundAirport.continent + " \t " + _foundAirport.iso_country + " \t " + _foundAirport.iso_region;
 
         updateReady = false;
     }
 
     protected virtual void OnAirportQueryFind(AirportJSON apt)
     {
-        _Q = apt;
+        _foundAirport = apt;
         updateReady = true;
         initializedBySearch = true;
         UpdateAirport();

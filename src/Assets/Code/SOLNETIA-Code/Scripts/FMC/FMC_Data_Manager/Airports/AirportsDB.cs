@@ -271,12 +271,12 @@ public class AirportsDB : MonoBehaviour, IFMCQuerier
         THREADFLAG_AirportSearchingAvailable = false;
         bool atLeastOneAirportFound = false;
         List<AirportJSON> foundAirports = new List<AirportJSON>();
-        List<AirportJSON> dataset0 = _airportsSearchHistory;
-        List<AirportJSON> dataset1 = GetWorldAirports().ToList(); 
+        List<AirportJSON> searchedAirports = _airportsSearchHistory;
+        List<AirportJSON> worldAirports = GetWorldAirports().ToList(); 
 
         List<AirportJSON> dataset = new List<AirportJSON>();
-        dataset.AddRange(dataset0);
-        dataset.AddRange(dataset1);
+        dataset.AddRange(searchedAirports);
+        dataset.AddRange(worldAirports);
 
         AirportJSON lastAirport = null;     
 
@@ -557,19 +557,19 @@ public class AirportsDB : MonoBehaviour, IFMCQuerier
 
             endString = FMCStringUtility.CleanString((trueOrMag/10).ToString("00"));
 
-            char rwxIdentierideLetter = '_';         //if parent rwy = R, then result is L, if parent RWY = L => R, and another if parent = C => C
+            char sideLetter = '_';         //if parent rwy = R, then result is L, if parent RWY = L => R, and another if parent = C => C
             if (rwy_ident[rwy_ident.Length - 1] == 'L') { 
-                rwxIdentierideLetter = 'R'; 
+                sideLetter = 'R'; 
             }
             else if(rwy_ident[rwy_ident.Length - 1] == 'R') { 
-                rwxIdentierideLetter = 'L';
+                sideLetter = 'L';
             }
             else if(rwy_ident[rwy_ident.Length - 1] == 'C') { 
-                rwxIdentierideLetter = 'C'; 
+                sideLetter = 'C'; 
             }
 
-            if (rwxIdentierideLetter != '_') {
-                endString += rwxIdentierideLetter.ToString();
+            if (sideLetter != '_') {
+                endString += sideLetter.ToString();
             }
 
             Debug.Log("Reciprocal for " + rwy_ident + " is " + endString);
