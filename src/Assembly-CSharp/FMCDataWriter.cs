@@ -87,10 +87,10 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 string altnCorte_string = _input.GetSubmittedKeypadString();
                 Debug.Log("ALTN/CO RTE raw: " + altnCorte_string);
                 MatchCollection ap_matchColl = Regex.Matches(altnCorte_string, airportRegex);
-                string ap_1_value = ap_matchColl[0].Value.ToString();
+                string ap_1_value = ap_matchColl[0].Value;
                 Debug.Log(String.Format("ALTN/CO RTE matches: {0} Airport 1 as: \"{1}\"", ap_matchColl.Count, ap_1_value));
-                Debug.Log(String.Format("ALTN/CO RTE matches: {0} Airport 2 as: \"{1}\"", ap_matchColl.Count, ap_matchColl[1].Value.ToString()));
-                Debug.Log(String.Format("ALTN/CO RTE matches: {0} Airport 3 as: \"{1}\"", ap_matchColl.Count, ap_matchColl[2].Value.ToString()));
+                Debug.Log(String.Format("ALTN/CO RTE matches: {0} Airport 2 as: \"{1}\"", ap_matchColl.Count, ap_matchColl[1].Value));
+                Debug.Log(String.Format("ALTN/CO RTE matches: {0} Airport 3 as: \"{1}\"", ap_matchColl.Count, ap_matchColl[2].Value));
                 string[] apArray = new string[3];
                 for (int i = 0; i < apArray.Length; i++)
                     apArray[i] = ap_matchColl[i].Value;
@@ -98,7 +98,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                     Debug.Log("Sorted CO RTE airport string: " + curVERIFY);
                 
                 ap_matchColl = Regex.Matches(altnCorte_string, coRteRegex);
-                string id_1_value = ap_matchColl[0].Value.ToString();
+                string id_1_value = ap_matchColl[0].Value;
                 Debug.Log(String.Format("ALTN/CO RTE matches: {0} ID(s) as: \"{1}\"", ap_matchColl.Count, id_1_value));
 
                 FMCQuerySettings AlternateCoRteSettings = new FMCQuerySettings(_input.GetFMCChannel(), FMCQuerySettings.QueryMode.Input, FMCQuerySettings.QueryType.Airport);
@@ -341,13 +341,13 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
         string temperatureRegex = "/-?[0-9]{2}";
         string val2 = "/00";
 
-        val1 = Regex.Matches(altTempKeypad, FlightLevelRegex)[0].Value.ToString();
+        val1 = Regex.Matches(altTempKeypad, FlightLevelRegex)[0].Value;
         int flValue = Int32.Parse("" + val1[2] + val1[3] + val1[4]);
         flValue *= 100;
         string flValueString = flValue.ToString();
         flValueString = flValueString.Insert(2, ",");
 
-        val2 = Regex.Matches(altTempKeypad, temperatureRegex)[0].Value.ToString();
+        val2 = Regex.Matches(altTempKeypad, temperatureRegex)[0].Value;
         int temperatureInt = Int32.Parse(val2.Substring(1));
 
         string s_keypadText = _input.GetSubmittedKeypadString();

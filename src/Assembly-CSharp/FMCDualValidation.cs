@@ -195,8 +195,6 @@ public class FMCDualValidation : MonoBehaviour, IFMCDataValidator
 
                     //send the reader back to the previous state
                     breakFlag = true;
-                    string expectedText = lastSubmissionPendingProcess.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment.previousInput;
-                    FmclrButton corLRB = lastSubmissionPendingProcess.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment.corresponingLRButton;
                     string[] allCurrentSubInputs = lastSubmissionPendingProcess.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment._reader.subInputHistory.ToArray();
                     string prevInput = allCurrentSubInputs[allCurrentSubInputs.Length - 2];
                     lastSubmissionPendingProcess.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment._reader.SetSubText(prevInput);

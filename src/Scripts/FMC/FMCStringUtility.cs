@@ -117,8 +117,7 @@ public class FMCStringUtility
         if (endsWith_3_Numbers == true)
         {
             string result = $"{_FL[2]}{_FL[3]}{_FL[4]}";
-            int processedResult = int.Parse(result);
-            FL_out = processedResult;
+            FL_out = int.Parse(result);
             return true;
         }
 
@@ -136,8 +135,7 @@ public class FMCStringUtility
         {
 
             string result = $"{FL_STRING[2]}{FL_STRING[3]}{FL_STRING[4]}";
-            int processedResult = int.Parse(result) * 1000;
-            return processedResult;
+            return int.Parse(result) * 1000;
         }
 
         return 0;
@@ -176,8 +174,7 @@ public class FMCStringUtility
     /// <returns></returns>
     public static int MinutesToHoursMinutes(int mins, out int extraMins)
     {
-        float extraMin = mins % 60;
-        extraMins = (int)extraMin;
+        extraMins = mins % 60;
 
         int allHours = mins / 60;
 

@@ -174,13 +174,8 @@ public class FMCPageManager : MonoBehaviour
             if (_FMCpage.GetIsBracketed())
             {
                 char openningBrac = _FMCpage.GetBracketsForm()[0], closingBrac = _FMCpage.GetBracketsForm()[1];
-                char[] insertedBracketedPair = new char[]
-                {
-                    openningBrac,
-                    closingBrac
-                };
 
-                string nestedTitleFeeder = $"{insertedBracketedPair[0]}{titleText}{insertedBracketedPair[1]}";
+                string nestedTitleFeeder = $"{openningBrac}{titleText}{closingBrac}";
 
                 pageTitle.text += $" {nestedTitleFeeder}";
             }
@@ -194,15 +189,14 @@ public class FMCPageManager : MonoBehaviour
     {
         FMCScreenRenderer renderInstance = FMCScreenRenderer.Instance;
         FMCPage selectRoutePage = FMCPage.GetFMCPageByCategory(FMCPage.FMCPageCategory.ROUTESEL);
-        string depirture = dep, arrival = arr;
 
         if (selectRoutePage != null)
         {
-            selectRoutePage.SetPageTitle($"{depirture} / {arrival}");
+            selectRoutePage.SetPageTitle($"{dep} / {arr}");
 
             FMCController.Instance.LoadFMCPage(selectRoutePage, false);
             
-            renderInstance.GetPageTitleText().text = $"{depirture}/{arrival}";
+            renderInstance.GetPageTitleText().text = $"{dep}/{arr}";
 
             FMCScreenUIElement btnL1 = FMCScreenRenderer.Instance.GetButtonUIReader(FmclrButton.FmclrSide.L1);
             FMCScreenUIElement btnL2 = FMCScreenRenderer.Instance.GetButtonUIReader(FmclrButton.FmclrSide.L2);
@@ -211,9 +205,9 @@ public class FMCPageManager : MonoBehaviour
             FMCScreenUIElement btnR2 = FMCScreenRenderer.Instance.GetButtonUIReader(FmclrButton.FmclrSide.R2);
             FMCScreenUIElement btnR3 = FMCScreenRenderer.Instance.GetButtonUIReader(FmclrButton.FmclrSide.R3);
 
-            btnL1.SetSubTextAndClear($"{depirture}{arrival}01\t SV138");
-            btnL2.SetSubTextAndClear($"{depirture}{arrival}02\t SV42");
-            btnL3.SetSubTextAndClear($"{depirture}{arrival}03\t SV26");
+            btnL1.SetSubTextAndClear($"{dep}{arr}01\t SV138");
+            btnL2.SetSubTextAndClear($"{dep}{arr}02\t SV42");
+            btnL3.SetSubTextAndClear($"{dep}{arr}03\t SV26");
         }
     }
 }

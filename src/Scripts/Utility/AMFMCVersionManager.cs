@@ -4,8 +4,7 @@ public static class AMFMCVersionManager
 {
     public static string GetAMFMCVersion()
     {
-        string appVersion = Application.version;
-        return "Pre-Alpha v" + appVersion;
+        return "Pre-Alpha v" + Application.version;
     }
 
     public static void UpdateTextsToGameVersion()

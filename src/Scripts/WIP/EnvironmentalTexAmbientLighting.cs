@@ -21,8 +21,7 @@ public class EnvironmentalTexAmbientLighting : MonoBehaviour
         dayOrNight = dayOrNight.ToLower();
         Color cloudColor = dayOrNight == "day" ? defaultCol : dimColor;
         Color texColor = dayOrNight == "day" ? GlobalTexEnvironmentalLighting.Instance.GetDayColor() : GlobalTexEnvironmentalLighting.Instance.GetNightColor();
-        var finalColor = useGlobalTexAmbientColors ? texColor : cloudColor;
-        return finalColor;
+        return useGlobalTexAmbientColors ? texColor : cloudColor;
     }
 
     void Awake()

@@ -48,8 +48,7 @@ public class FMCCameraController : MonoBehaviour
 
     protected Vector3 GetFinalPos()
     {
-        var final = start_pos + focus_offset;
-        return final;
+        return start_pos + focus_offset;
     }
 
     protected virtual void OnFMCFocus(FMCCameraFocusSettings settings)

@@ -83,8 +83,7 @@ public class FMCScreenRenderer : MonoBehaviour
     public string GetUIReaderRegularExpression(FMCScreenUIElement _reader)
     {
         var _chnl = GetUIReaderDataChannel(_reader.ButtonLRSide);
-        var regx = FMCRegex.instance.GetChannelRegex(_chnl);
-        return regx;
+        return FMCRegex.instance.GetChannelRegex(_chnl);
     }
 
     public FMCScreenUIElement[] GetButtonUIReaders()

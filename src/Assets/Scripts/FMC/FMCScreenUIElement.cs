@@ -236,8 +236,7 @@ public class FMCScreenUIElement : MonoBehaviour
 
     public bool GetIsBracketed()
     {
-        char[] csr = new char[] { '[', ']' };
-        return GetIsBracketed(csr);
+        return GetIsBracketed('[', ']');
     }
 
     public bool NoChannelAssigned()

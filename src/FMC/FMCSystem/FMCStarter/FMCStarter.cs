@@ -138,8 +138,7 @@ public class FMCStarter : MonoBehaviour
 
     protected virtual void PowerOffFMC()
     {
-        StarterState toSet = StarterState.ColdAndDark;
-        FMCStarter.SetFMCState(toSet);
+        FMCStarter.SetFMCState(StarterState.ColdAndDark);
     }
 
     public static void StartFMCLaunchSequence()

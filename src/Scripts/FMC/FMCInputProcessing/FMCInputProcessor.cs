@@ -63,7 +63,6 @@ public class FMCInputProcessor : MonoBehaviour
         // Loop thrugh all fragments.
         foreach (FMCExtractionFragment frag in _frags)
         {
-            List<FMCRegexToFMCTypeTable> tabl = FMCRegex.GetRegexSeparationTable.ToList(); // Grab the entire regex separation table.
             FMCDataType[] datTypesInSpecifiedChannel = FMCRegex.GetChannelSeparators(frag.dataChannel); // Grab the FMC Data Types that are expected to be present in the channel the fragment was inserted.
 
             // Run through regex loaded in table.

@@ -91,7 +91,7 @@ public class FMCInitializerSystem
         int _PAX_cap = GlobalFlightData.Instance._aircraftProfile._PAX_CAP;
         float _cargo_cap = GlobalFlightData.Instance._aircraftProfile._CARGO_CAP_KG;
         int _PAX_Count_Pick = Random.Range((int) (_PAX_cap * .25f), _PAX_cap);
-        float _Cargo_Count_Pick = Random.Range((float) _cargo_cap * .25f, _cargo_cap);
+        float _Cargo_Count_Pick = Random.Range(_cargo_cap * .25f, _cargo_cap);
 
         //
         // Determine trip fuel:
@@ -123,8 +123,8 @@ public class FMCInitializerSystem
         SubmitInputAndWriteBackEnd((_block_fuel / 1000f).ToString("F2"), FmclrButton.FmcFunc.SetBlockFuel);
 
 
-        GlobalFlightData.Instance._flightplanProfile.SetPaxCount((int) _PAX_Count_Pick);
-        GlobalFlightData.Instance._flightplanProfile.SetCargo_kg((float) _Cargo_Count_Pick);
+        GlobalFlightData.Instance._flightplanProfile.SetPaxCount(_PAX_Count_Pick);
+        GlobalFlightData.Instance._flightplanProfile.SetCargo_kg(_Cargo_Count_Pick);
 
         float _zfw = WeightAndBalance.CalculateZfw(GlobalFlightData.Instance._flightplanProfile, GlobalFlightData.Instance._aircraftProfile) / 1000f;
         float _zfw_cg = WeightAndBalance.CalculateZFWCG(GlobalFlightData.Instance._aircraftProfile,

@@ -67,7 +67,6 @@ public class FMCInputAudio : MonoBehaviour{
     
     // Help uphold that realistic feel. Pitch shouldn't be exact constant.
     protected virtual void RandomizeClickPitch(AudioSource src){
-        float _pts = UnityEngine.Random.Range(1f, 1f + Mathf.Abs(maxPitchVariation01));
-        src.pitch = _pts;
+        src.pitch = UnityEngine.Random.Range(1f, 1f + Mathf.Abs(maxPitchVariation01));
     }
 }

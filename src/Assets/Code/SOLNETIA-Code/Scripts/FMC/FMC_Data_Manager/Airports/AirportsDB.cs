@@ -81,10 +81,9 @@ public class AirportsDB : MonoBehaviour, IFMCQuerier
     }
 
     public static List<AirportJSON> GetAllInternationalSaudiAirports(){ 
-        List<AirportJSON> airports = _saudiAirports;
         List<AirportJSON> intlAirports = new List<AirportJSON>();
 
-        foreach ( AirportJSON airport in airports )
+        foreach ( AirportJSON airport in _saudiAirports )
         {
             bool intl = airport.name.ToLower().Contains(("international airport"));
             if (intl) {
@@ -271,12 +270,9 @@ public class AirportsDB : MonoBehaviour, IFMCQuerier
         THREADFLAG_AirportSearchingAvailable = false;
         bool atLeastOneAirportFound = false;
         List<AirportJSON> foundAirports = new List<AirportJSON>();
-        List<AirportJSON> searchedAirports = _airportsSearchHistory;
-        List<AirportJSON> worldAirports = GetWorldAirports().ToList(); 
-
         List<AirportJSON> dataset = new List<AirportJSON>();
-        dataset.AddRange(searchedAirports);
-        dataset.AddRange(worldAirports);
+        dataset.AddRange(_airportsSearchHistory);
+        dataset.AddRange(GetWorldAirports());
 
         AirportJSON lastAirport = null;     
 
@@ -374,7 +370,6 @@ public class AirportsDB : MonoBehaviour, IFMCQuerier
             if (dataset[i] == null) { continue; }
             else if (dataset[i].airport_ident.ToUpper() != request.supportString.ToUpper()) { continue; }
 
-            string ident = dataset[i].airport_ident;
             string highEndIdent = dataset[i].he_ident;
 
             for (int j = 0; j <= _strings.Length - 1; j++)
