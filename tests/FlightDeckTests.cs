@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 14 to 22: the flight deck around the MCDU, driven through the example's scene.
+// The flight deck around the MCDU, driven through the example's scene.
 [Collection("Scene")]
 public class FlightDeckTests : SceneTests
 {

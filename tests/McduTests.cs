@@ -6,7 +6,7 @@ using System.Reflection;
 using Code.AMFMC_Code.Flight_Plan;
 using Xunit;
 
-// Jobs 1 to 13: the MCDU, driven through the example's scene.
+// The MCDU, driven through the example's scene.
 [Collection("Scene")]
 public class McduTests : SceneTests
 {

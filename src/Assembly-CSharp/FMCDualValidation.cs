@@ -199,7 +199,7 @@ public class FMCDualValidation : MonoBehaviour, IFMCDataValidator
                     string prevInput = allCurrentSubInputs[allCurrentSubInputs.Length - 2];
                     lastSubmissionPendingProcess.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment._reader.SetSubText(prevInput);
 
-                    FMCScreenRenderer.Instance.SetKeypad("NOT IN DATABASE.");
+                    FMCScreenRenderer.Instance.SetKeypad(FMCInputManager.GetNotInDatabaseMessage());
                     Debug.Log(DateTime.Now.ToString() + " Dual validator: END - input validation failure");
                     break;
                 }
