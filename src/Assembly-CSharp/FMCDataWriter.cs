@@ -337,23 +337,23 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
     {
         string altTempKeypad = _input.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment.insertedKeypad;
         string FlightLevelRegex = FMCRegex._FlightLevelRegex;
-        string val1 = "FL000";
+        string flightLevelText = "FL000";
         string temperatureRegex = "/-?[0-9]{2}";
-        string val2 = "/00";
+        string temperatureText = "/00";
 
-        val1 = Regex.Matches(altTempKeypad, FlightLevelRegex)[0].Value;
-        int flValue = Int32.Parse("" + val1[2] + val1[3] + val1[4]);
+        flightLevelText = Regex.Matches(altTempKeypad, FlightLevelRegex)[0].Value;
+        int flValue = Int32.Parse("" + flightLevelText[2] + flightLevelText[3] + flightLevelText[4]);
         flValue *= 100;
         string flValueString = flValue.ToString();
         flValueString = flValueString.Insert(2, ",");
 
-        val2 = Regex.Matches(altTempKeypad, temperatureRegex)[0].Value;
-        int temperatureInt = Int32.Parse(val2.Substring(1));
+        temperatureText = Regex.Matches(altTempKeypad, temperatureRegex)[0].Value;
+        int temperatureInt = Int32.Parse(temperatureText.Substring(1));
 
         string s_keypadText = _input.GetSubmittedKeypadString();
         if (flValue > 24000)
         {
-            if (!val2.Contains('-') && temperatureInt != 0)
+            if (!temperatureText.Contains('-') && temperatureInt != 0)
             {
                 temperatureInt *= -1;
                 s_keypadText = s_keypadText.Insert(6, "-");
@@ -361,7 +361,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
         }
         else
         {
-            if (val2.Contains('-'))
+            if (temperatureText.Contains('-'))
                 s_keypadText = s_keypadText.Replace("-", "");
         }
 

@@ -191,14 +191,14 @@ public class FMCStringUtility
         if (endsWith_4_Numbers == true)
         {
 
-            string result0 = $"{Zulu[0]}{Zulu[1]}";
-            Debug.Log($"Extracted {result0} hours from {Zulu}.");
+            string hourDigits = $"{Zulu[0]}{Zulu[1]}";
+            Debug.Log($"Extracted {hourDigits} hours from {Zulu}.");
 
-            string result1 = $"{Zulu[2]}{Zulu[3]}";
-            Debug.Log($"Extracted {result1} minutes from {Zulu}.");
+            string minuteDigits = $"{Zulu[2]}{Zulu[3]}";
+            Debug.Log($"Extracted {minuteDigits} minutes from {Zulu}.");
 
-            int zuluHR = int.Parse(result0);
-            int zuluMIN = int.Parse(result1);
+            int zuluHR = int.Parse(hourDigits);
+            int zuluMIN = int.Parse(minuteDigits);
 
             zuluMIN = zuluMIN + (60 * zuluHR);
             Debug.Log($"Extracted {zuluMIN} minutes from {Zulu}.");

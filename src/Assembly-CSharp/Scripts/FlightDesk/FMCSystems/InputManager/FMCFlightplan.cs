@@ -144,13 +144,13 @@ public class FMCFlightplan : MonoBehaviour, IFMCQuerier
 
         //
         // CoRoute is not relevant; should be checked.
-        string _co_rte_1 = GlobalFlightData.Instance._flightplanProfile.GetCoRouteDep();
-        string _co_rte_2 = GlobalFlightData.Instance._flightplanProfile.GetCoRouteArr();
+        string _co_rte_dep = GlobalFlightData.Instance._flightplanProfile.GetCoRouteDep();
+        string _co_rte_arr = GlobalFlightData.Instance._flightplanProfile.GetCoRouteArr();
 
-        bool _dep = airports[0].ident != _co_rte_1;
-        bool _arr = airports[1].ident != _co_rte_2;
+        bool _dep_differs = airports[0].ident != _co_rte_dep;
+        bool _arr_differs = airports[1].ident != _co_rte_arr;
 
-        if (_dep || _arr)
+        if (_dep_differs || _arr_differs)
             FMCDataRelay.instance.GetSelectedFMCDatabase().EraseData(FmclrButton.FmcFunc.SetCoRoute);
 
 
