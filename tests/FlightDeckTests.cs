@@ -197,6 +197,10 @@ public class FlightDeckTests : SceneTests
         Assert.True(secondMusic == null, "the second BGM object is destroyed");
         Assert.Same(music, BGMAudioManager.instance);
 
+        var lsk = new GameObject("Second L1").AddComponent<FmclrButton>();
+        UnityEngine.Object.Destroy(lsk.gameObject);
+        Assert.DoesNotContain(FmclrButton.Instances, b => ReferenceEquals(b, lsk)); // Its screen line finds the live key.
+
         Assert.True(StandIn.KeptOnLoad(music.gameObject));
         Assert.True(StandIn.KeptOnLoad(GameObject.Find("Persistent")));
     }

@@ -29,8 +29,14 @@ public class McduTests : SceneTests
         FMCStarter.SetFMCState(FMCStarter.StarterState.ColdAndDark); // Powered off: stays off until launched again.
         Host.Frames(2);
         Assert.Equal((false, "Shutting down FMC..."), (FMCStarter.GetFMCReady(), FMCScreenRenderer.Instance.GetFMCLoadingText().text));
+        int heard = 0, mainThread = Environment.CurrentManagedThreadId;
+        Action onAirports = () => heard += Environment.CurrentManagedThreadId == mainThread ? 1 : 100;
+        AirportsDB.OnAirportCachingComplete += onAirports;
         Host.Press("QB START");
-        SceneFixture.WaitUntil(FMCStarter.GetFMCReady);
+        SceneFixture.WaitUntil(() => FMCStarter.GetFMCReady() && Count("_enlistedThreads") + Count("_pendingActions_mainThread") == 0);
+        AirportsDB.OnAirportCachingComplete -= onAirports;
+        Host.Frames(1);
+        Assert.Equal((1, "Starting FMC..."), (heard, FMCScreenRenderer.Instance.GetFMCLoadingText().text)); // Once, on the main thread; no stage already done.
     }
 
     [Fact]
@@ -83,13 +89,13 @@ public class McduTests : SceneTests
         FMCScreenRenderer.Instance.ClearKeypad();
         Host.Run("type AB1./");
         Assert.Equal("AB1./", Host.Scratchpad());
-        Host.Run("fill Scratchpad 12-");
+        Host.Run("fill Scratchpad -12-");
+        Host.Press("+/-"); // The last sign only.
+        Assert.Equal("-12+", Host.Scratchpad());
         Host.Press("+/-");
-        Assert.Equal("12+", Host.Scratchpad());
-        Host.Press("+/-");
-        Assert.Equal("12-", Host.Scratchpad());
+        Assert.Equal("-12-", Host.Scratchpad());
         Host.Press("CLR");
-        Assert.Equal("12", Host.Scratchpad());
+        Assert.Equal("-12", Host.Scratchpad());
 
         // CLR on an empty scratchpad, then an LSK, erases that line.
         Enter("SV4321", "L3");
@@ -167,6 +173,10 @@ public class McduTests : SceneTests
         Assert.Equal(("INCORRECT FORMAT.", costIndex), (Host.Scratchpad(), Line("L5")));
         Host.Run("type 4"); // The message goes with the next key.
         Assert.Equal("4", Host.Scratchpad());
+        var save = FMCDataRelay.instance.GetSelectedFMCDatabase();
+        save.PushStringDataForced(FmclrButton.FmcFunc.None, "ABCD"); // Blocked; the next push is checked again.
+        save.PushStringData(FmclrButton.FmcFunc.SetCostIndex, "ABCD");
+        Assert.NotEqual("ABCD", save.GetFMCDataElement(FmclrButton.FmcFunc.SetCostIndex).dataValue);
 
         Open("INIT B");
         Enter("61.5/30.0", "R1");
@@ -311,6 +321,9 @@ public class McduTests : SceneTests
         Assert.Equal(("CRZ FL/TEMP: FL360/-50", -50), (Line("L6"), Flightplan.GetCruiseTemp()));
         Enter("FL200/15", "L6");
         Assert.Equal(("CRZ FL/TEMP: FL200/15", 15), (Line("L6"), Flightplan.GetCruiseTemp()));
+        Host.Run("fill Scratchpad FL200/-15"); // At or below FL240 the sign goes from the plan too.
+        Host.Press("L6");
+        Assert.Equal(("CRZ FL/TEMP: FL200/15", 15), (Line("L6"), Flightplan.GetCruiseTemp()));
 
         Open("PROG");
         Enter("370", "L1");
@@ -355,6 +368,14 @@ public class McduTests : SceneTests
         Assert.Equal($"ZFW/ZFWCG: {zfw:F1}/{zfwcg:F1}", Line("R1"));
         Open("INIT"); // The flight plan holds what the lines show.
         Assert.Equal(($"ALTN/CO RTE: {fp.GetAltCoRouteArr()}/{fp.GetAltCoRouteID()}", $"CRZ FL/TEMP: {fp.GetCruiseFLFormatted()}/{fp.GetCruiseTemp():00}"), (Line("L2"), Line("L6")));
+        Assert.InRange(fp.GetBlockFuel() - (fp.GetTaxiFuel() + fp.GetTrip_fuel() + fp.GetAlternateFuel() + fp.GetFinalFuel()), -0.2f, 0.2f); // Tonnes, each shown to 0.1.
+
+        var pair = AirportsDB.GetWorldAirports().Where(a => a.ident == "OEJN" || a.ident == "HECA").ToList();
+        for (int i = 0; i < 10; i++) // Never the same airport twice.
+        {
+            FMCInitializerSystem.SubmitRandomDepartureArrivalAirports(pair, out var departure, out var arrival);
+            Assert.NotEqual(departure, arrival);
+        }
     }
 
     [Fact]

@@ -38,6 +38,8 @@ public class RuleTests
     {
         Assert.Equal(new[] { "OEJN", "HECA" }, FMCStringUtility.Separate("OEJN/HECA", '/'));
         Assert.Equal(new[] { "", "UP1.5" }, FMCStringUtility.Separate("/UP1.5", '/'));
+        Assert.Empty(FMCStringUtility.Separate("", '/'));
+        Assert.Equal(("OEJN,HECA", ""), (FMCStringUtility.SequenceStrings(new[] { "OEJN", "HECA" }, ','), FMCStringUtility.SequenceStrings(new string[0], ',')));
 
         Assert.True(FMCStringUtility.GetCruiseAltitudeFromValidFlightLevelString("FL350", out int fl));
         Assert.Equal(350, fl);
@@ -46,6 +48,7 @@ public class RuleTests
 
         Assert.Equal(90, FMCStringUtility.GetMinutesFromZuluFormat("0130"));
         Assert.Equal(0, FMCStringUtility.GetMinutesFromZuluFormat("130"));
+        Assert.Equal(0, FMCStringUtility.GetMinutesFromZuluFormat("A1234")); // Four digits, not at the start.
 
         FMCStringUtility.ExtractFrom_FLAPS_THS("2/DN1.5", out int flaps, out string ths, out float trim);
         Assert.Equal((2, "DN1.5", -1.5f), (flaps, ths, trim));

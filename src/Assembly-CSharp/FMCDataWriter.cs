@@ -362,7 +362,10 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
         else
         {
             if (temperatureText.Contains('-'))
+            {
+                temperatureInt *= -1;
                 s_keypadText = s_keypadText.Replace("-", "");
+            }
         }
 
 

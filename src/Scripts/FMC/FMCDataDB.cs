@@ -35,7 +35,7 @@ public class FMCDataDB : ScriptableObject
 
     public void PushStringData(FmclrButton.FmcFunc _chnl, string val)
     {
-        if (_chnl == FmclrButton.FmcFunc.None) { Debug.LogError("Blocked pushing to 'None' channel: " + val); return; }
+        if (_chnl == FmclrButton.FmcFunc.None) { _ignoreRegex = false; Debug.LogError("Blocked pushing to 'None' channel: " + val); return; }
         bool ignoreRegex = _ignoreRegex;
         _ignoreRegex = false;
         val = FMCStringUtility.CleanString(val);

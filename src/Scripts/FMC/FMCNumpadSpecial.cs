@@ -28,14 +28,14 @@ public class FMCNumpadSpecial : FMCUIButton
         if (isMainCharacter == true)
         {
             // Place new.
-            cacheString = cacheString.Replace(compareChar, alt_character);
+            cacheString = cacheString.Remove(cacheString.Length - 1) + alt_character;
         }
         else
         {
             if (isAltCharacter == true)
             {
                 // Place old.
-                cacheString = cacheString.Replace(compareChar, character);
+                cacheString = cacheString.Remove(cacheString.Length - 1) + character;
             }
         }
 

@@ -67,7 +67,7 @@ public class FMCStringUtility
             str = str + item + sequencer;
         }
 
-        if (str[str.Length - 1] == sequencer)
+        if (str.Length > 0 && str[str.Length - 1] == sequencer)
         {
             str = str.Remove(str.Length - 1, 1);
         }
@@ -185,7 +185,7 @@ public class FMCStringUtility
 
     public static int GetMinutesFromZuluFormat(string Zulu)
     {
-        string pattern = @"[0-9]{4}";
+        string pattern = @"^[0-9]{4}";
         bool endsWith_4_Numbers = Regex.IsMatch(Zulu, pattern);
 
         if (endsWith_4_Numbers == true)
@@ -257,7 +257,7 @@ public class FMCStringUtility
 
         }
 
-        Debug.Log("String Utility Separated: " + strs[strs.Count - 1]);
+        Debug.Log("String Utility Separated: " + (strs.Count > 0 ? strs[strs.Count - 1] : ""));
 
         return strs.ToArray();
     }

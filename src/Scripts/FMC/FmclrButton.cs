@@ -53,6 +53,7 @@ public class FmclrButton : FMCUIButton, IFMCFunctional, IFMCButton
     protected override void OnDestroy()
     {
         base.OnDestroy();
+        Instances.Remove(this);
         FMCCameraFocus.OnFMCFocused -= OnFMCFocusListener;
         FMCCameraFocus.OnFMCFocusReset -= OnFMCFocusReset;
     }

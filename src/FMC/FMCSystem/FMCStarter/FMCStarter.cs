@@ -92,14 +92,14 @@ public class FMCStarter : MonoBehaviour
     {
         this._airportscached = true;
         CheckCachingComplete();
-        _loadingString = "Caching Runways...";
+        _loadingString = _runwaysCached ? "Starting FMC..." : "Caching Runways...";
     }
 
     protected virtual void OnRunwaysCached()
     {
         this._runwaysCached = true;
         CheckCachingComplete();
-        _loadingString = "Caching Airports...";
+        _loadingString = _airportscached ? "Starting FMC..." : "Caching Airports...";
     }
 
     protected virtual bool CheckCachingComplete()

@@ -67,7 +67,7 @@ public class FMCInitializerSystem
         // Choose a random airport in europe:
         SubmitInputAndWriteBackEnd(_dep_airport.ident + _arr_airport.ident, FmclrButton.FmcFunc.SetCoRoute);
 
-        AirportJSON _altn = GetRandomAirport(_regional_airports);
+        AirportJSON _altn = GetRandomAirport(_regional_airports.Except(new[] { _arr_airport }).DefaultIfEmpty(_arr_airport).ToList());
         SubmitInputAndWriteBackEnd(_altn.ident + '/' + _arr_airport.ident + _altn.ident, FmclrButton.FmcFunc.SetAltnCorte);
 
         AssignRandomVSpeeds(150);
@@ -119,7 +119,7 @@ public class FMCInitializerSystem
 
         //
         // Determine block fuel
-        float _block_fuel = _trip_kg + _alternate_kg + _final_kg + _taxi_kg;
+        float _block_fuel = _trip_kg + _alternate_kg + _final_kg + _taxi_kg * 1000f;
         SubmitInputAndWriteBackEnd((_block_fuel / 1000f).ToString("F2"), FmclrButton.FmcFunc.SetBlockFuel);
 
 
@@ -203,7 +203,7 @@ public class FMCInitializerSystem
     public static void SubmitRandomDepartureArrivalAirports(List<AirportJSON> collection, out AirportJSON Dep_Airport, out AirportJSON Arr_Airport){
 
         Dep_Airport = GetRandomAirport(collection);
-        Arr_Airport = GetRandomAirport(collection);
+        Arr_Airport = GetRandomAirport(collection.Except(new[] { Dep_Airport }).DefaultIfEmpty(Dep_Airport).ToList());
 
         Debug.Log("Randomized Dep airport: " + Dep_Airport.ident);
         Debug.Log("Randomized Arr airport: " + Arr_Airport.ident);

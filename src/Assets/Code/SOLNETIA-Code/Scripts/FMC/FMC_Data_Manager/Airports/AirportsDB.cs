@@ -110,7 +110,6 @@ public class AirportsDB : MonoBehaviour, IFMCQuerier
             if (wrapper != null)
             {
                 _worldAirports = wrapper.airports;
-                OnAirportCachingComplete?.Invoke();
                 Debug.Log("Cached " + _worldAirports.Count.ToString() + " airports from world list.");
             }
         }
@@ -121,7 +120,6 @@ public class AirportsDB : MonoBehaviour, IFMCQuerier
             if(wrapper != null) 
             {
                 _worldRunways = wrapper.Runways;
-                OnRunwaysCachingComplete?.Invoke();
                 Debug.Log("Cached " + _worldRunways.Count.ToString() + " runways from world runways list.");
             }
         }
