@@ -26,7 +26,7 @@ public static class Host
             if (line.Trim() == "") continue;
             Console.WriteLine("> " + line.Trim());
             try { Console.WriteLine(Run(line)); }
-            catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.WriteLine("error: " + e.Message); }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is OverflowException) { Console.WriteLine("error: " + e.Message); }
         }
         StandIn.DestroyAll();
     }
@@ -42,7 +42,7 @@ public static class Host
             case "hover": Hover(arg); break;
             case "type": foreach (char c in arg) Press(c == ' ' ? "SP" : c.ToString()); break;
             case "key": StandIn.PressKey(Enum.Parse<KeyCode>(arg, true)); Frames(1); break;
-            case "fill": var field = arg.Split(' ', 2); Find(field[0]).GetComponent<TextMeshProUGUI>().text = field.Length > 1 ? field[1] : ""; break;
+            case "fill": var field = arg.Split(' ', 2); (Find(field[0]).GetComponent<TextMeshProUGUI>() ?? throw new ArgumentException(field[0] + " holds no text")).text = field.Length > 1 ? field[1] : ""; break;
             case "wait": Frames(int.Parse(arg)); break;
             case "scene": return SceneState();
             default: return "unknown command: " + parts[0];
