@@ -186,9 +186,9 @@ public class FMCStringUtility
     public static int GetMinutesFromZuluFormat(string Zulu)
     {
         string pattern = @"^[0-9]{4}";
-        bool endsWith_4_Numbers = Regex.IsMatch(Zulu, pattern);
+        bool startsWith_4_Numbers = Regex.IsMatch(Zulu, pattern);
 
-        if (endsWith_4_Numbers == true)
+        if (startsWith_4_Numbers == true)
         {
 
             string hourDigits = $"{Zulu[0]}{Zulu[1]}";
